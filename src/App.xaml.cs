@@ -1,0 +1,8 @@
+namespace SnappyFiltering
+{
+    using System.Windows;
+
+    public partial class App : Application
+    {
+    }
+}
