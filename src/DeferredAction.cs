@@ -22,7 +22,7 @@ namespace SnappyFiltering
 
         public void Defer(TimeSpan delay)
         {
-            timer.Change(delay, TimeSpan.FromMilliseconds(-1));
+            timer.Change(delay, Timeout.InfiniteTimeSpan);
         }
 
         public void Dispose()
